@@ -174,6 +174,7 @@ public class ShopManager : MonoBehaviour
         {
             // Money is deducted before the ownership flags are written.
             PlayerPrefs.SetInt("Money", PlayerPrefs.GetInt("Money") - Price);
+            priceShip = priceColor = 0;
 
             int Ship = PlayerPrefs.GetInt("SelectedShip", 0);
             int Color = PlayerPrefs.GetInt("SelectedColor", 0);
