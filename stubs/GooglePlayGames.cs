@@ -20,7 +20,6 @@ namespace GooglePlayGames
         public readonly Dictionary<string, double> progress = new Dictionary<string, double>();
         /// <summary>Each incremental achievement's steps, added up.</summary>
         public readonly Dictionary<string, int> steps = new Dictionary<string, int>();
-        public bool authenticated { get; private set; }
 
         /// <summary>Installs a new platform as Social.Active.</summary>
         public static PlayGamesPlatform Activate()
@@ -34,7 +33,6 @@ namespace GooglePlayGames
 
         public void Authenticate(Action<bool> callback)
         {
-            authenticated = true;
             Print("signed in");
             callback(true);
         }
@@ -65,10 +63,7 @@ namespace GooglePlayGames
 
         public void ShowAchievementsUI() => Print("achievements shown");
 
-        private static void Print(string what)
-        {
-            Console.WriteLine("[play games] " + what);
-        }
+        private static void Print(string what) => Console.WriteLine("[play games] " + what);
     }
 
     public interface TokenClient { }

@@ -19,8 +19,6 @@ namespace UnityEngine
 
         /// <summary>Takes effect at the end of the frame.</summary>
         public static void Destroy(Object obj) => EngineHost.destroyQueue.Add(obj);
-
-        public override string ToString() => name;
     }
 
     public sealed class GameObject : Object
@@ -31,7 +29,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public bool activeSelf { get; private set; } = true;
         public Transform transform { get; }
-        public GameObject gameObject => this;
 
         /// <summary>A new object is a root of the scene; a RectTransform among the types replaces its Transform.</summary>
         public GameObject(string name = "GameObject", params Type[] components) : this(name, Array.IndexOf(components, typeof(RectTransform)) >= 0)
