@@ -54,7 +54,8 @@ public static class Program
         PlayerPrefs.Save();
     }
 
-    private static void Run(float seconds)
+    /// <summary>Runs frames for that long, at least one, until the game quits.</summary>
+    public static void Run(float seconds)
     {
         for (int frame = 0; frame < Math.Max(1, (int)Math.Round(seconds / GameScene.FrameTime)) && !Application.quitRequested; frame++)
         {

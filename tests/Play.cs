@@ -31,10 +31,7 @@ public static class Play
         Run(GameScene.FrameTime);
     }
 
-    public static void Run(float seconds)
-    {
-        for (int i = 0; i < System.Math.Max(1, (int)System.Math.Round(seconds / GameScene.FrameTime)); i++) EngineHost.Step(GameScene.FrameTime);
-    }
+    public static void Run(float seconds) => Program.Run(seconds);
 
     public static T Get<T>(string name) => GameObject.Find(name).GetComponent<T>();
 

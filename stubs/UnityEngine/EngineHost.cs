@@ -13,7 +13,7 @@ namespace UnityEngine
     {
         internal static readonly List<Transform> roots = new List<Transform>();
         internal static readonly List<Object> destroyQueue = new List<Object>();
-        private static readonly List<(MonoBehaviour owner, IEnumerator routine, float wait)> coroutines = new List<(MonoBehaviour, IEnumerator, float)>();
+        private static readonly List<Coroutine> coroutines = new List<Coroutine>();
         private static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
         private static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
 
@@ -196,34 +196,28 @@ namespace UnityEngine
             }
         }
 
-        internal static void StartCoroutine(MonoBehaviour owner, IEnumerator routine)
+        private sealed class Coroutine
         {
-            if (routine.MoveNext()) coroutines.Add((owner, routine, (routine.Current as WaitForSeconds)?.seconds ?? 0));
+            public MonoBehaviour owner;
+            public IEnumerator routine;
+            public float wait;
         }
 
+        internal static void StartCoroutine(MonoBehaviour owner, IEnumerator routine)
+        {
+            if (routine.MoveNext()) coroutines.Add(new Coroutine { owner = owner, routine = routine, wait = (routine.Current as WaitForSeconds)?.seconds ?? 0 });
+        }
+
+        /// <summary>A coroutine goes on once its wait has run out, and stops with its object or its end.</summary>
         private static void StepCoroutines(float deltaTime)
         {
-            foreach (var running in coroutines.ToArray())
+            foreach (Coroutine running in coroutines.ToArray())
             {
-                int index = coroutines.IndexOf(running);
-                if (!running.owner.gameObject.activeInHierarchy)
-                {
-                    coroutines.RemoveAt(index);
-                    continue;
-                }
-                float wait = running.wait - deltaTime;
-                if (wait > 1e-4f)
-                {
-                    coroutines[index] = (running.owner, running.routine, wait);
-                }
-                else if (running.routine.MoveNext())
-                {
-                    coroutines[index] = (running.owner, running.routine, (running.routine.Current as WaitForSeconds)?.seconds ?? 0);
-                }
-                else
-                {
-                    coroutines.RemoveAt(index);
-                }
+                running.wait -= deltaTime;
+                if (!running.owner.gameObject.activeInHierarchy) coroutines.Remove(running);
+                else if (running.wait > 1e-4f) continue;
+                else if (running.routine.MoveNext()) running.wait = (running.routine.Current as WaitForSeconds)?.seconds ?? 0;
+                else coroutines.Remove(running);
             }
         }
 
@@ -242,20 +236,20 @@ namespace UnityEngine
                 body.force = Vector2.zero;
             }
 
-            List<Collider2D> colliders = ActiveComponents<Collider2D>();
-            colliders.RemoveAll(c => c.GetComponent<SpriteRenderer>() == null);
-            colliders.Sort((a, b) => a.id.CompareTo(b.id));
+            // Each collider's body and bounds are read once a frame, not once a pair.
+            var colliders = ActiveComponents<Collider2D>().FindAll(c => c.GetComponent<SpriteRenderer>() != null)
+                .ConvertAll(c => (collider: c, body: c.attachedRigidbody, bounds: c.GetComponent<SpriteRenderer>().bounds));
+            colliders.Sort((a, b) => a.collider.id.CompareTo(b.collider.id));
             HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
             for (int i = 0; i < colliders.Count; i++)
             {
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
-                    Collider2D a = colliders[i], b = colliders[j];
-                    Rigidbody2D bodyA = a.attachedRigidbody, bodyB = b.attachedRigidbody;
-                    if ((a.isTrigger || b.isTrigger) && (bodyA != null || bodyB != null) && bodyA != bodyB &&
-                        a.GetComponent<SpriteRenderer>().bounds.Intersects(b.GetComponent<SpriteRenderer>().bounds))
+                    var (a, b) = (colliders[i], colliders[j]);
+                    if ((a.collider.isTrigger || b.collider.isTrigger) && (a.body != null || b.body != null) && a.body != b.body &&
+                        a.bounds.Intersects(b.bounds))
                     {
-                        now.Add((a, b));
+                        now.Add((a.collider, b.collider));
                     }
                 }
             }
