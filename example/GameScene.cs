@@ -38,7 +38,7 @@ public static class GameScene
         BGResizer resizer = area.GetComponent<BGResizer>();
         resizer.resize = true;
         resizer.frequency = 4;
-        resizer.strenght = 0.05f;
+        resizer.strenght = 3.75f;
         resizer.smallerLimit = Make("SmallerLimit", area);
         resizer.smallerLimit.transform.localScale = new Vector3(20, 35, 1);
 

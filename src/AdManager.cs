@@ -33,6 +33,7 @@ public class AdManager : MonoBehaviour
         loading = true;
 
         string appID = "ca-app-pub-XXXXXXXXXXXXXXXX/XXXXXXXXXX";
+        if (interstitial != null) interstitial.Destroy();
         interstitial = new InterstitialAd(appID);
 
         AdRequest request = new AdRequest.Builder().Build();

@@ -54,12 +54,12 @@ public class BGResizer : MonoBehaviour {
 
 			if (active)
 			{
-				// The multiplier applies when faster is false; with faster set the step is 1.
-				float mult = faster ? 1 : fasterMultiplier;
+				// The multiplier applies when faster is set; otherwise the step is 1.
+				float mult = faster ? fasterMultiplier : 1;
 
-				// Moves toward half the current scale by at most strenght per frame, so the shrink
-				// rate grows with strenght and not with frame time.
-				transform.localScale = Vector3.MoveTowards(transform.localScale, transform.localScale * 0.5f, strenght * mult);
+				// Moves toward half the current scale by at most strenght per second, so the shrink
+				// rate grows with strenght and not with the frame rate.
+				transform.localScale = Vector3.MoveTowards(transform.localScale, transform.localScale * 0.5f, strenght * mult * Time.deltaTime);
 			}
 
 			// Strength grows by 1.5% per second of play, compounding, so shrinking speeds up over
@@ -132,15 +132,15 @@ public class BGResizer : MonoBehaviour {
 
 		Vector3 scale = transform.localScale;
 
-			// A startSize of 1 fits the sprite to the camera width; any other value multiplies the
-			// camera width directly without dividing by the sprite size.
-			scale.x = startSize != 1 ? _camWorldWidth * startSize : _camWorldWidth / _rawSpriteWidth;
+			// A startSize of 1 fits the sprite to the camera width; any other value takes that part
+			// of it.
+			scale.x = _camWorldWidth * startSize / _rawSpriteWidth;
 
 		transform.localScale = scale;
 
 		scale = transform.localScale;
 
-			scale.y = startSize != 1 ? _camWorldHeight * startSize : _camWorldHeight / _rawSpriteHeight;
+			scale.y = _camWorldHeight * startSize / _rawSpriteHeight;
 
 		transform.localScale = scale;
 

@@ -16,6 +16,7 @@ public class BGTrail : MonoBehaviour {
 		menuManager = GameObject.Find("Manager").GetComponent<MenuManager>();
 		targetPos = new Vector3[TrailNumber];
 		targetColor = new Color[TrailNumber];
+		rt = Random.Range(0.1f, 1.5f);
 	}
 
 	void Update () {

@@ -58,7 +58,7 @@ public class ElementSoul : MonoBehaviour {
 		StartingPos = transform.position;
 		// Integer Random.Range excludes the upper bound, so each offset is -5 to 4.
 		targetPos = transform.position - new Vector3(Random.Range(-5, 5), Random.Range(-5, 5));
-		targetRot = new Vector3(0, 0, Random.Range(-180f, 180f));
+		targetRot = new Vector3(0, 0, Random.Range(0f, 360f));
 
 		if (transform.childCount > 0)
 		{
@@ -100,7 +100,7 @@ public class ElementSoul : MonoBehaviour {
 		if(time > 2 || Vector3.Distance(transform.position, targetPos) == 0)
         {
             targetPos = StartingPos - new Vector3(Random.Range(-5, 5), Random.Range(-5, 5));
-            targetRot = new Vector3(0, 0, Random.Range(-180f, 180f));
+            targetRot = new Vector3(0, 0, Random.Range(0f, 360f));
 			time = 0;
         }
 
@@ -126,8 +126,8 @@ public class ElementSoul : MonoBehaviour {
             transform.position = Vector3.MoveTowards(transform.position, targetPos, Time.deltaTime);
         }
 
-        // Euler angles come back in 0 to 360 while targetRot may be negative, so MoveTowards can
-        // turn the long way round.
+        // Euler angles come back in 0 to 360, as targetRot is drawn, so MoveTowards can turn the
+        // long way round but reaches it.
         transform.eulerAngles = Vector3.MoveTowards(transform.eulerAngles, targetRot, 10 * Time.deltaTime);
 
         time += Time.deltaTime;

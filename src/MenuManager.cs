@@ -213,7 +213,7 @@ public class MenuManager : MonoBehaviour {
     public bool StartPerkTimer(string name, float duration) {
         PerkSign.transform.GetChild(0).gameObject.SetActive(true);
         PerkSign.transform.GetChild(1).gameObject.SetActive(true);
-        if (ElapsedTime == 0) {
+        if (ElapsedTime <= 0) {
             perkName = name;
             ElapsedTime = duration;
             return true;

@@ -51,12 +51,38 @@ public class JobTests
     }
 
     [Fact]
+    public void TheShipFliesTowardTheFingerAtOneSpeedAtAnyFrameRate()
+    {
+        Play.Start();
+        Program.Press("Play", -1);
+        Play.Get<Spawner>("Spawner").frequency = 1e6f;
+        Input.Hold(Camera.main.WorldToScreenPoint(new Vector3(40, -48)));
+        Play.Run(0.04f);
+        float Flown(float frameTime)
+        {
+            Vector3 start = Play.Ship.transform.position;
+            for (int frame = 0; frame < Mathf.RoundToInt(0.2f / frameTime); frame++) EngineHost.Step(frameTime);
+            return Play.Ship.transform.position.x - start.x;
+        }
+        Assert.Equal(6, Flown(0.02f), 1);
+        Assert.Equal(6, Flown(0.01f), 1);
+    }
+
+    [Fact]
     public void TheRoundEndsWhenTheAreaIsSmallerThanItsLimitOrTheShipLeavesIt()
     {
         MenuManager menu = Play.Start();
         Play.StartStillRound();
         Play.Ship.transform.position = Vector3.zero;
         Transform area = GameObject.Find("PlayableArea").transform;
+        Play.Get<BGResizer>("PlayableArea").active = true;
+        float Shrunk(float frameTime)
+        {
+            float start = area.localScale.y;
+            for (int frame = 0; frame < Mathf.RoundToInt(0.5f / frameTime); frame++) EngineHost.Step(frameTime);
+            return start - area.localScale.y;
+        }
+        Assert.Equal(Shrunk(0.02f), Shrunk(0.01f), 0.05);
         area.localScale = new Vector3(10, 50, 1);
         Play.Run(GameScene.FrameTime);
         Assert.True(menu.isPlaying);

@@ -14,6 +14,7 @@ namespace UnityEngine
         internal static readonly List<Transform> roots = new List<Transform>();
         internal static readonly List<Object> destroyQueue = new List<Object>();
         private static readonly List<Coroutine> coroutines = new List<Coroutine>();
+        private static float physicsTime;
         private static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
         private static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
 
@@ -24,13 +25,15 @@ namespace UnityEngine
             destroyQueue.Clear();
             coroutines.Clear();
             touching.Clear();
+            physicsTime = 0;
             Input.Release();
             Application.quitRequested = false;
         }
 
         /// <summary>
-        /// One frame: Start for behaviours that have not had it, physics and trigger messages,
-        /// Update, coroutines, then the destruction asked for during the frame.
+        /// One frame: Start for behaviours that have not had it, a physics step with its trigger
+        /// messages for each fixed step the frame time fills, Update, coroutines, then the
+        /// destruction asked for during the frame.
         /// </summary>
         public static void Step(float deltaTime)
         {
@@ -44,7 +47,10 @@ namespace UnityEngine
                     Send(behaviour, "Start");
                 }
             }
-            Physics(deltaTime);
+            for (physicsTime += deltaTime; physicsTime > Time.fixedDeltaTime - 1e-5f; physicsTime -= Time.fixedDeltaTime)
+            {
+                Physics(Time.fixedDeltaTime);
+            }
             foreach (MonoBehaviour behaviour in behaviours)
             {
                 if (behaviour.gameObject.activeInHierarchy) Send(behaviour, "Update");

@@ -11,6 +11,8 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get; internal set; }
+        /// <summary>The physics runs in steps of this length, however long the frames are.</summary>
+        public static float fixedDeltaTime { get; set; } = 0.02f;
     }
 
     public enum KeyCode { Escape }
