@@ -54,12 +54,12 @@ public static class Program
         PlayerPrefs.Save();
     }
 
-    /// <summary>Runs frames for that long, at least one, until the game quits.</summary>
-    public static void Run(float seconds)
+    /// <summary>Runs frames of that frame time for that long, at least one, until the game quits.</summary>
+    public static void Run(float seconds, float frameTime = GameScene.FrameTime)
     {
-        for (int frame = 0; frame < Math.Max(1, (int)Math.Round(seconds / GameScene.FrameTime)) && !Application.quitRequested; frame++)
+        for (int frame = 0; frame < Math.Max(1, (int)Math.Round(seconds / frameTime)) && !Application.quitRequested; frame++)
         {
-            EngineHost.Step(GameScene.FrameTime);
+            EngineHost.Step(frameTime);
         }
     }
 

@@ -194,7 +194,6 @@ public class ShipCollector : MonoBehaviour {
             float tempspeed = faster ? menuManager.shopManager.GetShipSpeed() * 1.4f : menuManager.shopManager.GetShipSpeed();
             // Velocity is set each frame to what the force gives in one physics step, so speed does
             // not build up, however many frames run between two steps.
-            GetComponent<Rigidbody2D>().velocity *= 0;
             GetComponent<Rigidbody2D>().velocity = transform.up * tempspeed * Time.fixedDeltaTime / GetComponent<Rigidbody2D>().mass;
             // Every attached element adds 0.2 mass, so cargo slows the ship under the same force.
             GetComponent<Rigidbody2D>().mass = menuManager.shopManager.GetShipWeight() + (transform.childCount*0.2f);

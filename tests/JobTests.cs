@@ -61,7 +61,7 @@ public class JobTests
         float Flown(float frameTime)
         {
             Vector3 start = Play.Ship.transform.position;
-            for (int frame = 0; frame < Mathf.RoundToInt(0.2f / frameTime); frame++) EngineHost.Step(frameTime);
+            Play.Run(0.2f, frameTime);
             return Play.Ship.transform.position.x - start.x;
         }
         Assert.Equal(6, Flown(0.02f), 1);
@@ -79,7 +79,7 @@ public class JobTests
         float Shrunk(float frameTime)
         {
             float start = area.localScale.y;
-            for (int frame = 0; frame < Mathf.RoundToInt(0.5f / frameTime); frame++) EngineHost.Step(frameTime);
+            Play.Run(0.5f, frameTime);
             return start - area.localScale.y;
         }
         Assert.Equal(Shrunk(0.02f), Shrunk(0.01f), 0.05);

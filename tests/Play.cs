@@ -31,7 +31,7 @@ public static class Play
         Run(GameScene.FrameTime);
     }
 
-    public static void Run(float seconds) => Program.Run(seconds);
+    public static void Run(float seconds, float frameTime = GameScene.FrameTime) => Program.Run(seconds, frameTime);
 
     public static T Get<T>(string name) => GameObject.Find(name).GetComponent<T>();
 

@@ -64,9 +64,6 @@ namespace UnityEngine
     {
         public Vector2 velocity;
         public float mass = 1;
-        internal Vector2 force;
-
-        public void AddForce(Vector2 added) => force += added;
     }
 
     public class Collider2D : Component

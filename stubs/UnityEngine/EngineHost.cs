@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's player loop (UnityEngine): what the host program calls to start a
 // scene and run frames, with the life cycle messages, coroutines, end-of-frame destruction and a
-// minimal 2D physics of forces and trigger messages.
+// minimal 2D physics of velocities and trigger messages.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -228,7 +228,7 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Bodies move by their force over their mass and by their velocity. Two colliders touch when
+        /// Bodies move by their velocity. Two colliders touch when
         /// their sprite bounds overlap, one of them is a trigger and one has a Rigidbody2D, not the
         /// same one; a contact that starts or ends sends OnTriggerEnter2D or OnTriggerExit2D to the
         /// scripts on both objects and on the body's object when the collider sits on its child.
@@ -237,9 +237,7 @@ namespace UnityEngine
         {
             foreach (Rigidbody2D body in ActiveComponents<Rigidbody2D>())
             {
-                body.velocity += body.force / body.mass * deltaTime;
                 body.transform.position += (Vector3)(body.velocity * deltaTime);
-                body.force = Vector2.zero;
             }
 
             // Each collider's body and bounds are read once a frame, not once a pair.
