@@ -32,9 +32,9 @@ public class AdManager : MonoBehaviour
         }
         loading = true;
 
-        string appID = "ca-app-pub-XXXXXXXXXXXXXXXX/XXXXXXXXXX";
+        string adUnitId = "ca-app-pub-XXXXXXXXXXXXXXXX/XXXXXXXXXX";
         if (interstitial != null) interstitial.Destroy();
-        interstitial = new InterstitialAd(appID);
+        interstitial = new InterstitialAd(adUnitId);
 
         AdRequest request = new AdRequest.Builder().Build();
         interstitial.LoadAd(request);
@@ -45,13 +45,13 @@ public class AdManager : MonoBehaviour
         Debug.Log("Called Interstitial");
         // With no stored time the default is one day ago, so the first call is never blocked by
         // the timing checks.
-        DateTime lastTimePlayed = DateTime.Parse(PlayerPrefs.GetString("LastAdDisplayTime", DateTime.Now.AddDays(-1.0).ToString()));
+        DateTime lastAdDisplayTime = DateTime.Parse(PlayerPrefs.GetString("LastAdDisplayTime", DateTime.Now.AddDays(-1.0).ToString()));
 
         // Skips when under five minutes have passed, or under minutesToAdd with more than three
         // rounds counted since the last ad.
-        if ((lastTimePlayed.AddMinutes(minutesToAdd) > DateTime.Now && PlayerPrefs.GetInt("RoundsSinceLastAD",0) > 3) || lastTimePlayed.AddMinutes(5) > DateTime.Now)
+        if ((lastAdDisplayTime.AddMinutes(minutesToAdd) > DateTime.Now && PlayerPrefs.GetInt("RoundsSinceLastAD",0) > 3) || lastAdDisplayTime.AddMinutes(5) > DateTime.Now)
         {
-            Debug.Log("Too soon" + lastTimePlayed);
+            Debug.Log("Too soon" + lastAdDisplayTime);
             return;
         }
 
