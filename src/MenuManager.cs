@@ -17,7 +17,7 @@ public class MenuManager : MonoBehaviour {
     bool isMain, moneydropping;
     bool firstSwipeNeeded;
     string perkName;
-    float ElapsedTime, QuitTime;
+    float PerkTimeLeft, QuitTime;
     #endregion
     ScreenOrientation so;
 
@@ -115,16 +115,16 @@ public class MenuManager : MonoBehaviour {
             Screen.autorotateToPortrait = false;
             Screen.autorotateToPortraitUpsideDown = false;
 
-            // ElapsedTime counts down the active perk; it may dip below zero for one frame before
+            // PerkTimeLeft counts down the active perk; it may dip below zero for one frame before
             // being reset to 0 here.
-            if (ElapsedTime > 0) {
+            if (PerkTimeLeft > 0) {
                 PerkSign.SetActive(true);
-                PerkSign.transform.GetChild(0).GetComponent<Text>().text = ElapsedTime.ToString("n2");
+                PerkSign.transform.GetChild(0).GetComponent<Text>().text = PerkTimeLeft.ToString("n2");
                 PerkSign.transform.GetChild(1).GetComponent<Text>().text = perkName;
-                ElapsedTime -= Time.deltaTime;
+                PerkTimeLeft -= Time.deltaTime;
             }
             else {
-                ElapsedTime = 0;
+                PerkTimeLeft = 0;
                 // Only the children are hidden, so StartPerkTimer can show them again without
                 // reactivating PerkSign.
                 PerkSign.transform.GetChild(0).gameObject.SetActive(false);
@@ -151,9 +151,9 @@ public class MenuManager : MonoBehaviour {
 
     public void GameOver() {
         isPlaying = false;
-        // Clearing the timer lets the next round's first perk start through the ElapsedTime == 0
+        // Clearing the timer lets the next round's first perk start through the PerkTimeLeft <= 0
         // branch.
-        ElapsedTime = 0;
+        PerkTimeLeft = 0;
         PerkSign.SetActive(false);
         MainMenu.SetActive(true);
         PlayButton.SetActive(true);
@@ -213,13 +213,13 @@ public class MenuManager : MonoBehaviour {
     public bool StartPerkTimer(string name, float duration) {
         PerkSign.transform.GetChild(0).gameObject.SetActive(true);
         PerkSign.transform.GetChild(1).gameObject.SetActive(true);
-        if (ElapsedTime <= 0) {
+        if (PerkTimeLeft <= 0) {
             perkName = name;
-            ElapsedTime = duration;
+            PerkTimeLeft = duration;
             return true;
         }
         else if (perkName == name) {
-            ElapsedTime += duration;
+            PerkTimeLeft += duration;
             return true;
         }
         else return false;
