@@ -19,7 +19,6 @@ public class MenuManager : MonoBehaviour {
     string perkName;
     float PerkTimeLeft, QuitTime;
     #endregion
-    ScreenOrientation so;
 
     void Start() //: Start Func
     { //Main Menu UI
@@ -94,8 +93,6 @@ public class MenuManager : MonoBehaviour {
 
         // Menus allow any orientation; gameplay turns every autorotate flag off so the screen
         // stays in the orientation it had at the start.
-        so = Screen.orientation;
-
             Screen.autorotateToLandscapeLeft = true;
             Screen.autorotateToLandscapeRight = true;
             Screen.autorotateToPortrait = true;
