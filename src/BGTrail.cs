@@ -10,7 +10,7 @@ public class BGTrail : MonoBehaviour {
 	private float rt;
 	private Vector3[] targetPos;
 	private Color[] targetColor;
-	private bool b = false;
+	private bool trailsCleared = false;
 	// Use this for initialization
 	void Start () {
 		menuManager = GameObject.Find("Manager").GetComponent<MenuManager>();
@@ -22,12 +22,12 @@ public class BGTrail : MonoBehaviour {
 	void Update () {
 		if (menuManager.isPlaying)
 		{
-			if (!b)
+			if (!trailsCleared)
 			{
-				// Trails are destroyed once on entering play; b is cleared when a new one is
-				// spawned.
+				// Trails are destroyed once on entering play; trailsCleared goes false again when a
+				// new one is spawned.
 				foreach (Transform child in transform) Destroy(child.gameObject);
-				b = true;
+				trailsCleared = true;
 			}
 			return;
 		}
@@ -36,7 +36,7 @@ public class BGTrail : MonoBehaviour {
 		{
 			// Spawns at most one trail per frame until TrailNumber is reached.
 			Instantiate(prefab, transform);
-			b = false;
+			trailsCleared = false;
 		}
 
 		for (int i = 0; i < transform.childCount; i++)
@@ -54,7 +54,7 @@ public class BGTrail : MonoBehaviour {
 				l.startWidth = Random.Range(0.5f, 2);
 				// A trail away from the origin has a one-in-four chance of heading back to it;
 				// otherwise it picks a point within radius 100.
-				targetPos[i] = targetPos[i] != Vector3.zero && Random.Range(0, 4) == 0 ? Vector2.zero: (Vector2)Random.insideUnitCircle * 100;
+				targetPos[i] = targetPos[i] != Vector3.zero && Random.Range(0, 4) == 0 ? Vector2.zero: Random.insideUnitCircle * 100;
 				targetColor[i] = Random.ColorHSV(0, 1, 0.8f, 1, 0.6f, 1, 1, 1);
 			}
 		}
