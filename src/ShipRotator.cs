@@ -4,7 +4,7 @@ public class ShipRotator : MonoBehaviour {
     public GameObject ship;
 
     public float TouchSensitivity = 20.0f;
-    private float tStart = 0;
+    private float holdTime = 0;
     private MenuManager menuManager;
 
     // Start is called before the first frame update
@@ -18,17 +18,17 @@ public class ShipRotator : MonoBehaviour {
             ship.transform.rotation = Quaternion.identity;
             // The hint flag is cleared outside play so each round requires a new swipe.
             menuManager.firstSwipeHappened = false;
-            tStart = 0;
+            holdTime = 0;
             return;
         }
         if (menuManager.started && (Input.touchCount >= 1 || Input.GetMouseButton(0))) {
             if (menuManager.started) {
                 // A swipe counts once the screen has been held for over one second of play in
                 // total.
-                if (tStart > 1) {
+                if (holdTime > 1) {
                     menuManager.firstSwipeHappened = true;
                 }
-                tStart += Time.deltaTime;
+                holdTime += Time.deltaTime;
 
             }
 
