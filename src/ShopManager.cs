@@ -67,11 +67,11 @@ public class ShopManager : MonoBehaviour
             }
         }
 
-        Vector2 ShipSize = ShipPanel.sizeDelta;
+        Vector2 panelSize = ShipPanel.sizeDelta;
         // One square row per item, panel width plus 15 spacing, plus 1. Example: width 200 with 5
         // ships gives 215 * 5 + 1 = 1076.
-        ShipSize.y = (ShipPanel.rect.width + 15) * ShipItems.Length + 1;
-        ShipPanel.sizeDelta = ShipSize;
+        panelSize.y = (ShipPanel.rect.width + 15) * ShipItems.Length + 1;
+        ShipPanel.sizeDelta = panelSize;
         // Bottom padding adds room for one more row after the last item.
         ShipPanel.GetComponent<VerticalLayoutGroup>().padding.bottom =
                 Mathf.RoundToInt(ShipPanel.rect.width + 15);
@@ -92,10 +92,10 @@ public class ShopManager : MonoBehaviour
             }
         }
 
-        ShipSize = ColorPanel.sizeDelta;
+        panelSize = ColorPanel.sizeDelta;
         // Sized the same way as the ship panel, one row per colour.
-        ShipSize.y = (ShipPanel.rect.width + 15) * ColorItems.Length + 1;
-        ColorPanel.sizeDelta = ShipSize;
+        panelSize.y = (ShipPanel.rect.width + 15) * ColorItems.Length + 1;
+        ColorPanel.sizeDelta = panelSize;
         ColorPanel.GetComponent<VerticalLayoutGroup>().padding.bottom =
                 Mathf.RoundToInt(ColorPanel.rect.width + 15);
 
@@ -126,16 +126,16 @@ public class ShopManager : MonoBehaviour
         }
         else
         {
-            int temp = 0;
+            int ownedShips = 0;
             // Starts at 1 because ship 0 is always owned. Example: two other ships owned gives 300
             // + 100 * 2 = 500.
             for (int i = 1; i < ShipItems.Length; i++)
             {
-                temp += PlayerPrefs.GetInt("Ship" + i, 0);
+                ownedShips += PlayerPrefs.GetInt("Ship" + i, 0);
             }
 
             //Update price
-            priceShip = 300 + 100 * temp;
+            priceShip = 300 + 100 * ownedShips;
         }
 
         SetTextStats();
@@ -176,19 +176,19 @@ public class ShopManager : MonoBehaviour
             PlayerPrefs.SetInt("Money", PlayerPrefs.GetInt("Money") - Price);
             priceShip = priceColor = 0;
 
-            int Ship = PlayerPrefs.GetInt("SelectedShip", 0);
-            int Color = PlayerPrefs.GetInt("SelectedColor", 0);
+            int shipId = PlayerPrefs.GetInt("SelectedShip", 0);
+            int colorId = PlayerPrefs.GetInt("SelectedColor", 0);
 
-            PlayerPrefs.SetInt("CurrentShip", Ship);
-            PlayerPrefs.SetInt("CurrentColor", Color);
+            PlayerPrefs.SetInt("CurrentShip", shipId);
+            PlayerPrefs.SetInt("CurrentColor", colorId);
 
-            PlayerPrefs.SetInt("Ship" + Ship, 1);
-            PlayerPrefs.SetInt("Color" + Color, 1);
+            PlayerPrefs.SetInt("Ship" + shipId, 1);
+            PlayerPrefs.SetInt("Color" + colorId, 1);
 
             // These calls depend only on a non-default index, so they fire even when the item was
             // already owned.
-            if (Ship != 0) { GetComponent<PlayServices>().BoughtShip(); }
-            if (Color != 0) { GetComponent<PlayServices>().BoughtColor(); }
+            if (shipId != 0) { GetComponent<PlayServices>().BoughtShip(); }
+            if (colorId != 0) { GetComponent<PlayServices>().BoughtColor(); }
 
             bool boughtAll = true;
             // The loops have empty bodies. Each check runs in the iterator, stops at the first
@@ -198,17 +198,17 @@ public class ShopManager : MonoBehaviour
 
             if (boughtAll) GetComponent<PlayServices>().BoughtAll();
 
-            selectedIcon.transform.SetParent(ShipItems[Ship].go.transform, false);
+            selectedIcon.transform.SetParent(ShipItems[shipId].go.transform, false);
 
             // The overlay is found by its instance name. Unity appends "(Clone)", so this relies
             // on buyPrefab being named BuyIconPrefab.
-            if (ShipItems[Ship].go.transform.Find("BuyIconPrefab(Clone)") != null)
+            if (ShipItems[shipId].go.transform.Find("BuyIconPrefab(Clone)") != null)
             {
-                Destroy(ShipItems[Ship].go.transform.Find("BuyIconPrefab(Clone)").gameObject);
+                Destroy(ShipItems[shipId].go.transform.Find("BuyIconPrefab(Clone)").gameObject);
             }
-            if (ColorItems[Color].go.transform.Find("BuyIconPrefab(Clone)") != null)
+            if (ColorItems[colorId].go.transform.Find("BuyIconPrefab(Clone)") != null)
             {
-                Destroy(ColorItems[Color].go.transform.Find("BuyIconPrefab(Clone)").gameObject);
+                Destroy(ColorItems[colorId].go.transform.Find("BuyIconPrefab(Clone)").gameObject);
             }
 
             CurrentSprite = SelectedSprite;
