@@ -148,7 +148,7 @@ public class PlayServices : MonoBehaviour {
     public void FirebaseLog(int score, string ship) {
         FirebaseAnalytics.LogEvent(
                       FirebaseAnalytics.EventPostScore,
-                      new Parameter(FirebaseAnalytics.ParameterScore, (long)score),
+                      new Parameter(FirebaseAnalytics.ParameterScore, score),
                       new Parameter(FirebaseAnalytics.ParameterCharacter, ship));
     }
 }
