@@ -96,7 +96,7 @@ public class Spawner : MonoBehaviour
             time = 0;
 
             // The integer Range excludes its upper bound, giving 0 to 9.
-            int elementNumber = Random.Range(0, 10); //Decide which element spawn (use rarity)
+            int elementNumber = Random.Range(0, rarityTag.Length); //Decide which element spawn (use rarity)
             Vector3 pos = RandomPos(bounds);    //Calculate a random position around the camera
 
             SpawnFromPool(rarityTag[elementNumber], pos, Random.Range(0.5f, 1.0f));
