@@ -65,12 +65,12 @@ public static class GameScene
         spawner.parent = elements.transform;
         spawner.spawnArea = blinking;
         spawner.player = ship;
-        spawner.SpawnElements = new[] { ("Ruby", 7, 2f), ("Amber", 3, 4f) }.Select(kind =>
+        spawner.SpawnElements = new (string tag, int rarity, float baseValue)[] { ("Ruby", 7, 2f), ("Amber", 3, 4f) }.Select(kind =>
         {
-            GameObject prefab = Painted(Make(kind.Item1, prefabs, typeof(SpriteRenderer), typeof(PolygonCollider2D), typeof(ElementSoul)), "Element", 4, 4, Color.white);
-            prefab.GetComponent<ElementSoul>().baseValue = kind.Item3;
+            GameObject prefab = Painted(Make(kind.tag, prefabs, typeof(SpriteRenderer), typeof(PolygonCollider2D), typeof(ElementSoul)), "Element", 4, 4, Color.white);
+            prefab.GetComponent<ElementSoul>().baseValue = kind.baseValue;
             prefab.GetComponent<ElementSoul>().qMark = questionMark;
-            return new Spawner.SpawnElement { tag = kind.Item1, spawnNumber = 12, rarity = kind.Item2, prefab = prefab };
+            return new Spawner.SpawnElement { tag = kind.tag, spawnNumber = 12, rarity = kind.rarity, prefab = prefab };
         }).ToList();
 
         BGTrail trails = Make("BGTrail", scene, typeof(BGTrail)).GetComponent<BGTrail>();
@@ -139,9 +139,9 @@ public static class GameScene
         shop.ItemPrefab = Make("Item", prefabs, typeof(RectTransform), typeof(Image), typeof(Button));
         shop.CurrentIconPrefab = Make("CurrentIcon", prefabs, typeof(RectTransform), typeof(Image));
         shop.buyPrefab = Make("BuyIconPrefab", prefabs, typeof(RectTransform), typeof(Image));
-        shop.ShipItems = new[] { ("Arrow", 120, 80), ("Dart", 150, 90), ("Saucer", 100, 50) }.Select(item => new ShopManager.ShopItem
+        shop.ShipItems = new (string name, int speed, int weight)[] { ("Arrow", 120, 80), ("Dart", 150, 90), ("Saucer", 100, 50) }.Select(item => new ShopManager.ShopItem
         {
-            isShip = true, speed = item.Item2, weight = item.Item3, sprite = UnityEngine.Sprite.Blank(item.Item1, 5, 5),
+            isShip = true, speed = item.speed, weight = item.weight, sprite = UnityEngine.Sprite.Blank(item.name, 5, 5),
         }).ToArray();
         shop.ColorItems = new[] { Color.white, new Color(0, 1, 1), new Color(1, 0.9f, 0.2f) }.Select(color => new ShopManager.ShopItem { color = color }).ToArray();
 
