@@ -41,17 +41,17 @@ public class BGTrail : MonoBehaviour {
 
 		for (int i = 0; i < transform.childCount; i++)
 		{
-			TrailRenderer l = transform.GetChild(i).gameObject.GetComponent<TrailRenderer>();
+			TrailRenderer trail = transform.GetChild(i).gameObject.GetComponent<TrailRenderer>();
 			transform.GetChild(i).gameObject.SetActive(true);
 
 			// t / rt can exceed 1 on the frame t passes rt, which Lerp clamps.
-			l.startColor = Color.Lerp(l.startColor, targetColor[i], t / rt);
-			l.endColor = Color.Lerp(l.endColor, targetColor[i], t / rt);
+			trail.startColor = Color.Lerp(trail.startColor, targetColor[i], t / rt);
+			trail.endColor = Color.Lerp(trail.endColor, targetColor[i], t / rt);
 			transform.GetChild(i).position = Vector3.MoveTowards(transform.GetChild(i).position, targetPos[i], 50 * Time.deltaTime);
 
 			if (t > rt && !menuManager.isPlaying)
 			{
-				l.startWidth = Random.Range(0.5f, 2);
+				trail.startWidth = Random.Range(0.5f, 2);
 				// A trail away from the origin has a one-in-four chance of heading back to it;
 				// otherwise it picks a point within radius 100.
 				targetPos[i] = targetPos[i] != Vector3.zero && Random.Range(0, 4) == 0 ? Vector2.zero: Random.insideUnitCircle * 100;
