@@ -116,10 +116,10 @@ public class ElementSoul : MonoBehaviour {
         }
         else if (attraction)
         {
-            Vector3 center = new Vector3(0- transform.position.x, 0- transform.position.y);
+            Vector3 toCenter = new Vector3(0- transform.position.x, 0- transform.position.y);
             // Aims fifty times past the origin, so elements pass through the centre instead of
             // stopping there.
-            transform.position = Vector3.MoveTowards(transform.position, center * 50, 3 * Time.deltaTime);
+            transform.position = Vector3.MoveTowards(transform.position, toCenter * 50, 3 * Time.deltaTime);
         }
         else
         {
